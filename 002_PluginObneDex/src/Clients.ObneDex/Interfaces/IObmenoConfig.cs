@@ -1,0 +1,9 @@
+namespace Clients.ObneDex.Interfaces
+{
+    /// <summary>
+    /// Настройки плагина ObneDex
+    /// </summary>
+    public interface IObmenoConfig
+    {
+    }
+}
