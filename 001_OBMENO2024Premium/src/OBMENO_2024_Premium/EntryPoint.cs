@@ -98,7 +98,7 @@ namespace Plugin
 			{
 				try
 				{
-					subscriptions.Pop().Dispose();
+					subscriptions.Pop()?.Dispose();
 				}
 				catch (InvalidComObjectException)
 				{
