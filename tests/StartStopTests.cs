@@ -11,7 +11,7 @@ namespace Tests
         {
             Assert.Contains("[iiko log] INFO: Starting...", StartOutput);
             Assert.Contains("[iiko log] WARN: Start project:%plugin_project_name%, version:0.3.2.3, env:dev", StartOutput);
-            Assert.Contains($"[sentry] Warning: Start project:", StartOutput);
+            Assert.Contains("[sentry] Warning: Start project:", StartOutput);
             Assert.Contains($"TerminalId={TerminalId}, TerminalName=Cash desk 1, RestaurantName=Cafe, DepartmentCode=D-042]", StartOutput);
             Assert.True(ViewSession.IsStarted);
         }
