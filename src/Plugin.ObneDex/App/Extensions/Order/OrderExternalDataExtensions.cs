@@ -4,7 +4,6 @@ using Plugin.ObneDex.App.Models;
 using Polly;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Orders;
-using Resto.Front.Api.Editors.Stubs;
 using Resto.Front.Api.Exceptions;
 using Serilog;
 
@@ -100,7 +99,7 @@ namespace Plugin.ObneDex.App.Extensions.Order
             var externalData = new OrderExternalData<T> { Data = data };
             string stringData = externalData.ToJson(Newtonsoft.Json.Formatting.None);
             var editSession = operationService.CreateEditSession();
-            editSession.AddOrderExternalData(key, stringData, true, (IOrderStub)order);
+            editSession.AddOrderExternalData(key, stringData, true, order);
             editSession.SubmitChanges(operationService);
             Log.Information("Set external data to order {OrderNum}:{OrderId} key:{Key} data:{@Data}", order.Number, order.Id, key, externalData);
             return externalData;
